@@ -1,0 +1,13 @@
+using System;
+
+namespace rvtGroups
+{
+    static class Program
+    {
+        [STAThread]
+        static void Main(string[] args)
+        {
+            rvtGroups.Main.c(args);
+        }
+    }
+}
