@@ -14,18 +14,19 @@ static class Revit
         foreach (string line in File.ReadAllLines(args[0]))
         {
             string[] request = line.Split('\t');
-            bool refused = request[0] != "SaveGroup" && !File.Exists(request[2]);
-            string done = "Refused: no group file " + request[2];
+            string done;
             if (request[0] == "SaveGroup")
             {
                 File.WriteAllText(request[2], request[1]);
                 done = "Saved group " + request[1] + " to " + request[2];
             }
-            else if (!refused)
+            else if (File.Exists(request[2]))
                 done = "Reloaded group " + File.ReadAllText(request[2]) + " from " + request[2];
+            else
+                done = "Refused: no group file " + request[2];
             Console.WriteLine(done);
             File.AppendAllText(log, done + "\r\n");
-            if (refused) return 1;
+            if (done.StartsWith("Refused")) return 1;
         }
         return 0;
     }
