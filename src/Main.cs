@@ -10,7 +10,7 @@ namespace rvtGroups
     static class Main
     {
         [STAThread]
-        public static void c(string[] args)
+        public static void run(string[] args)
         {
 
         string tempFolder = RvtGroups.getTempFolder();

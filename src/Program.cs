@@ -7,7 +7,7 @@ namespace rvtGroups
         [STAThread]
         static void Main(string[] args)
         {
-            rvtGroups.Main.c(args);
+            rvtGroups.Main.run(args);
         }
     }
 }

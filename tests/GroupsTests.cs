@@ -4,7 +4,7 @@ using Xunit;
 
 namespace rvtGroups.Tests
 {
-    // Runs Main.c as the program does, against the Revit stand-in built beside the tests.
+    // Runs Main.run as the program does, against the Revit stand-in built beside the tests.
     public class GroupsTests
     {
         static readonly string temp = RvtGroups.getTempFolder();
@@ -27,12 +27,12 @@ namespace rvtGroups.Tests
         [Fact]
         public void SavesOneGroupPerRunAndDeletesControlFilesAfterTheLast()
         {
-            Main.c(new[] { "Core{Stair", "/p" + groups });
+            Main.run(new[] { "Core{Stair", "/p" + groups });
             Assert.True(File.Exists(Path.Combine(groups, "Core.rvt")));
             Assert.False(File.Exists(Path.Combine(groups, "Stair.rvt")));
             Assert.Equal("Core", read("lastVal.log"));
 
-            Main.c(new[] { "Core{Stair", "/p" + groups });
+            Main.run(new[] { "Core{Stair", "/p" + groups });
             Assert.Equal("Stair", File.ReadAllText(Path.Combine(groups, "Stair.rvt")));
             Assert.False(File.Exists(Path.Combine(temp, "lastargs.log")));
             Assert.False(File.Exists(Path.Combine(temp, "lastVal.log")));
@@ -42,8 +42,8 @@ namespace rvtGroups.Tests
         [Fact]
         public void ReloadsASavedGroupFromItsFile()
         {
-            Main.c(new[] { "Core", "/p" + groups });
-            Main.c(new[] { "Core", "/p" + groups + " /r" });
+            Main.run(new[] { "Core", "/p" + groups });
+            Main.run(new[] { "Core", "/p" + groups + " /r" });
             Assert.Contains("Reloaded group Core from", read("Revit.log"));
             Assert.Contains("All groups reloaded", read("groupsLog.txt"));
         }
@@ -51,15 +51,15 @@ namespace rvtGroups.Tests
         [Fact]
         public void OneArgumentFormSplitsOnSlash()
         {
-            Main.c(new[] { "Core{Stair/p" + groups.Replace('/', '\\') });
+            Main.run(new[] { "Core{Stair/p" + groups.Replace('/', '\\') });
             Assert.True(File.Exists(Path.Combine(groups, "Core.rvt")));
         }
 
         [Fact]
         public void NewGroupListRestartsFromItsFirstGroup()
         {
-            Main.c(new[] { "A{B", "/p" + groups });
-            Main.c(new[] { "C{D", "/p" + groups });
+            Main.run(new[] { "A{B", "/p" + groups });
+            Main.run(new[] { "C{D", "/p" + groups });
             Assert.True(File.Exists(Path.Combine(groups, "C.rvt")));
             Assert.False(File.Exists(Path.Combine(groups, "B.rvt")));
             Assert.Equal("C{D", read("lastargs.log"));
@@ -70,7 +70,7 @@ namespace rvtGroups.Tests
         public void DeletesALogOverTenThousandBytes()
         {
             File.WriteAllText(Path.Combine(temp, "groupsLog.txt"), new string('x', 10001));
-            Main.c(new[] { "Core", "/p" + groups });
+            Main.run(new[] { "Core", "/p" + groups });
             string log = read("groupsLog.txt");
             Assert.DoesNotContain("xxx", log);
             Assert.Contains("Processing: Core", log);
