@@ -125,29 +125,29 @@ namespace rvtGroups
         // Items are separated by '{'. While tmpStr holds a saved item, earlier items and that item
         // itself are skipped. The next item is processed. If the saved item is never found,
         // nothing runs.
-        foreach (string sule in toCheck)
+        foreach (string group in toCheck)
             //# save the current value
             {
                 // The current item is recorded before processing, so an interrupted run resumes
                 // after it.
                 if (String.IsNullOrEmpty(tmpStr))
-                    System.IO.File.WriteAllText(lastVal, sule);
+                    System.IO.File.WriteAllText(lastVal, group);
                 else
                 {
                     //# cycle until its in sync
-                    if (string.CompareOrdinal(sule, tmpStr) != 0) continue;
+                    if (string.CompareOrdinal(group, tmpStr) != 0) continue;
                     //# shut off previous processing bit
                     tmpStr = "";
                     continue;
                 }
                 //# write to the log
-                System.IO.File.AppendAllText(logFile, "Processing: " + sule + "\r\n");
+                System.IO.File.AppendAllText(logFile, "Processing: " + group + "\r\n");
                 //# Check if we're done yet
                 //'- Catch the final Run
                 bool final = false;
                 // The control files are removed before the final item is handled, so the next run
                 // starts fresh even if that item fails.
-                if (string.CompareOrdinal(sule, toCheck.Last()) == 0)
+                if (string.CompareOrdinal(group, toCheck.Last()) == 0)
                 {
                     //' write to the log
                     System.IO.File.AppendAllText(logFile, "Processed all items. Deleting control files" + "\r\n");
@@ -162,14 +162,14 @@ namespace rvtGroups
                 if (!reload)
                 {
                     //# save the current item in the group list
-                    RvtGroups.saveGroups(sule, final, basePath.TrimEnd('"'), 2000);
+                    RvtGroups.saveGroups(group, final, basePath.TrimEnd('"'), 2000);
                     // Only one item is handled per run. The batch calls again for the next one.
                     return;
                 }
                 else
                 {
                     //# reload the Group we've just saved
-                    RvtGroups.reloadGroups(sule, final, basePath.TrimEnd('"'), 2000);
+                    RvtGroups.reloadGroups(group, final, basePath.TrimEnd('"'), 2000);
                     return;
                 }
             }
