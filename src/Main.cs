@@ -19,7 +19,7 @@ namespace rvtGroups
 
         //# Set the values used to track where we are in the import
 
-        string lastGroupProcessed = tempFolder + @"\lastargs.log";
+        string lastArgs = tempFolder + @"\lastargs.log";
         string lastVal = tempFolder + @"\lastVal.log";
         string logFile = tempFolder + @"\groupsLog.txt";
 
@@ -98,9 +98,9 @@ namespace rvtGroups
 
         //# sort out the start/continue process
 
-        if (System.IO.File.Exists(lastGroupProcessed))
+        if (System.IO.File.Exists(lastArgs))
         {
-            tmpArg = System.IO.File.ReadAllText(lastGroupProcessed);
+            tmpArg = System.IO.File.ReadAllText(lastArgs);
             // The same group list as the last run means resuming. A different list restarts from
             // its first item and clears the saved position.
             if (string.CompareOrdinal(tmpArg, args[0]) == 0)
@@ -109,14 +109,14 @@ namespace rvtGroups
             }
             else
             {
-                System.IO.File.WriteAllText(lastGroupProcessed, args[0]);
+                System.IO.File.WriteAllText(lastArgs, args[0]);
                 if (System.IO.File.Exists(lastVal)) System.IO.File.Delete(lastVal);
             }
         }
         else
         {
             System.IO.File.AppendAllText(logFile, "### Processing Start ###" + "\r\n");
-            System.IO.File.WriteAllText(lastGroupProcessed, args[0]);
+            System.IO.File.WriteAllText(lastArgs, args[0]);
         }
 
         if (args.Count()>0)
@@ -152,8 +152,8 @@ namespace rvtGroups
                     //' write to the log
                     System.IO.File.AppendAllText(logFile, "Processed all items. Deleting control files" + "\r\n");
                     //' Cleanup the control files
-                    if (System.IO.File.Exists(lastGroupProcessed))
-                        System.IO.File.Delete(lastGroupProcessed);
+                    if (System.IO.File.Exists(lastArgs))
+                        System.IO.File.Delete(lastArgs);
                     if (System.IO.File.Exists(lastVal))
                         System.IO.File.Delete(lastVal);
                     Console.WriteLine("About to process last item");
