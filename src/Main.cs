@@ -25,7 +25,7 @@ namespace rvtGroups
 
         for (var a = 0; a <= args.GetUpperBound(0); a++)
         {
-            RvtGroups.writeboth(Convert.ToString(a) + " : " + args[a]);
+            RvtGroups.writeboth(a + " : " + args[a]);
         }
         bool slash = false;
         // A single argument is treated as a '/'-separated string and split, so args[0] holds the
@@ -36,7 +36,7 @@ namespace rvtGroups
             slash = true;
             for (var a = 0; a <= args.GetUpperBound(0); a++)
             {
-                RvtGroups.writeboth(Convert.ToString(a) + " : " + args[a]);
+                RvtGroups.writeboth(a + " : " + args[a]);
             }
         }
 
