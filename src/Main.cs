@@ -54,6 +54,12 @@ namespace rvtGroups
         string tmpArg = "";
         bool reload = false;
 
+        if (args.Count() == 0)
+        {
+            Microsoft.VisualBasic.Interaction.MsgBox("Command requires a group name to be saved", MsgBoxStyle.OkOnly, null);
+            return;
+        }
+
         //# Tell the user what Groups are in Play this time
 
         Console.WriteLine("Groups to process: " + args[0]);
@@ -63,13 +69,13 @@ namespace rvtGroups
         string basePath = "";
         // The path is read only when "/p" starts the second argument. Quotes and a trailing " /r"
         // are stripped, and a backslash is appended.
-        if (args[1].IndexOf("/p") == 0)
+        if (args.GetUpperBound(0) > 0 && args[1].IndexOf("/p") == 0)
         {
             basePath = args[1].Replace("/p", "").Replace(" /r", "").Replace(@"""", "");
             basePath += @"\";
         }
 
-        if (slash)
+        if (slash && args.GetUpperBound(0) > 0)
         {
             // After the split, the leading "p" of the switch remains, so only that first character
             // is dropped.

@@ -53,6 +53,19 @@ namespace rvtGroups.Tests
         {
             Main.run(new[] { "Core{Stair/p" + groups.Replace('/', '\\') });
             Assert.True(File.Exists(Path.Combine(groups, "Core.rvt")));
+
+            // No path in it: the group is still processed, to a group file at the root.
+            Main.run(new[] { "Lift{Roof" });
+            File.Delete(@"\Lift.rvt");
+            Assert.Equal("Lift", read("lastVal.log"));
+        }
+
+        [Fact]
+        public void NoArgumentsGoToTheMessageBox()
+        {
+            // No display here, so the message box throws where a desktop would show it.
+            Assert.IsNotType<IndexOutOfRangeException>(Record.Exception(() => Main.run(new string[0])));
+            Assert.False(File.Exists(Path.Combine(temp, "lastargs.log")));
         }
 
         [Fact]
